@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ObstacleBounce : MonoBehaviour {
+
+    Rigidbody rb;
+    private Vector3 velocity;
+    // Use this for initialization
+    void Start()
+    {
+        rb = GetComponent<Rigidbody>();
+        
+    }
+
+    void OnCollisionEnter(Collision col)
+    {
+       if(col.gameObject.tag == "ground")
+        {
+            rb.velocity = Vector3.zero;
+            rb.AddForce(new Vector3(-80f, Random.Range(250, 300), 0));
+           
+        }
+    }
+}

@@ -181,6 +181,7 @@ public class SpwanRandomObstacles : MonoBehaviour {
 			ChanceScore++;
 			// ChanceScore starts at 0 in each scene, so three spawns add 1+2+3 = 6 to TotalScore.
 			TotalScore+=ChanceScore;
+			if(Score==ScoreToNextSpeed) { SpeedUp(); }
 			yield return new WaitForSeconds(spwanWait);
 		}
 

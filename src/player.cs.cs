@@ -88,6 +88,7 @@ public class player : MonoBehaviour
         PumpkinSpell = PlayerPrefs.GetInt("PumpkinSpell",0);
         atoms = PlayerPrefs.GetInt("atoms",0);
         ShieldTimer = PlayerPrefs.GetInt("ShieldTimer", 0);
+        HighCoins = PlayerPrefs.GetInt("HighCoins", 0);
         CharSelected = PlayerPrefs.GetInt("CharacterSelected");
 
         coinCounter.text = string.Empty + Coins;
@@ -203,6 +204,23 @@ public class player : MonoBehaviour
         Time.timeScale = 1;
         pauseBT.SetActive(true);
         ShieldBT.SetActive(true);
+    }
+    /// <summary>
+    /// Called by ShieldBT: spends one saved shield and raises it for the saved ShieldTimer seconds,
+    /// 10 when none is saved.
+    /// </summary>
+    public void UseShield()
+    {
+        Shield = PlayerPrefs.GetInt("Shield", 0);
+        if (Shield > 0 && !playerShield)
+        {
+            Shield -= 1;
+            PlayerPrefs.SetInt("Shield", Shield);
+            shieldCounter.text = string.Empty + Shield;
+            ShieldTimer = PlayerPrefs.GetInt("ShieldTimer", 10);
+            playerShield = true;
+            gameObject.tag = "playershield";
+        }
     }
     /// <summary>
     /// Each shot method spends one charge of its own kind but all spawn the same shot prefab; which

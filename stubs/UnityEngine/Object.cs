@@ -43,7 +43,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool live = true;
 
         public GameObject(string name = "New Game Object")
@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
 
-        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {

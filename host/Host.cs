@@ -29,7 +29,14 @@ public class Host
         string line;
         while (!Engine.Quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            host.Run(line);
+            try
+            {
+                host.Run(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("error: " + line.Trim() + ": a word is missing or is not a number");
+            }
         }
     }
 

@@ -81,7 +81,7 @@ public class Host
                 error = Add(words[1], words.Length > 2 ? words[2] : null);
                 break;
             case "pref":
-                Pref(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim());
+                Pref(words[1], rest.Substring(words[1].Length).Trim());
                 return;
             case "wait":
                 Wait(float.Parse(rest, CultureInfo.InvariantCulture));
@@ -163,7 +163,11 @@ public class Host
         {
             return "no script " + script;
         }
-        Engine.Build(() => Scenes.Fill(() => Scenes.Make(script, tag, typeof(Rigidbody), type).GetComponent<Rigidbody>().useGravity = false));
+        Engine.Build(() =>
+        {
+            Scenes.Make(script, tag, typeof(Rigidbody), type).GetComponent<Rigidbody>().useGravity = false;
+            Scenes.Fill();
+        });
         return null;
     }
 

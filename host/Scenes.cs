@@ -30,12 +30,15 @@ public static class Scenes
         Scene("LevelFinishScene", () => Make("LevelFinish", null, typeof(FBManager)));
     }
 
-    static void Scene(string name, Action build) => Engine.Register(name, () => Fill(build));
-
-    // Builds objects, then fills every script field that the build left empty.
-    public static void Fill(Action build)
+    static void Scene(string name, Action build) => Engine.Register(name, () =>
     {
         build();
+        Fill();
+    });
+
+    // Fills every public field of the scripts made so far that the build left empty.
+    public static void Fill()
+    {
         foreach (MonoBehaviour script in made.OfType<MonoBehaviour>())
         {
             Transform parent = script.gameObject.live ? null : script.transform;
@@ -133,7 +136,7 @@ public static class Scenes
         var levels = Make("LevelManager", null, typeof(LevelManager)).GetComponent<LevelManager>();
         levels.levelButton = button;
         levels.LevelList = Enumerable.Range(1, 5).Select(n => new LevelManager.Level { LevelText = n.ToString() }).ToList();
-        Fill(() => { });
+        Fill();
         LevelButton stars = button.GetComponent<LevelButton>();
         stars.Star1.SetActive(false);
         stars.Star2.SetActive(false);
@@ -148,9 +151,9 @@ public static class Scenes
         var obstacles = new GameObject[4];
         for (int i = 0; i < 3; i++)
         {
-            Type[] scripts = n == 1 ? new[] { typeof(obstacle), typeof(ObstacleBounce), typeof(L1SnowmanBounce) } : new[] { typeof(obstacle), typeof(ObstacleBounce) };
-            obstacles[i] = Body("obstacle" + (i + 1), "enemy", true, scripts);
-            Engine.Asset(obstacles[i]);
+            obstacles[i] = n == 1
+                ? Prefab("obstacle" + (i + 1), "enemy", typeof(Rigidbody), typeof(obstacle), typeof(ObstacleBounce), typeof(L1SnowmanBounce))
+                : Prefab("obstacle" + (i + 1), "enemy", typeof(Rigidbody), typeof(obstacle), typeof(ObstacleBounce));
             obstacles[i].GetComponent<obstacle>().rockexplosion = explosion;
         }
         obstacles[3] = Prefab("finish", "finish");

@@ -170,6 +170,7 @@ public class player : MonoBehaviour
                 ShieldTimeCounter.enabled = false;
                 shieldCounter.enabled = true;
                 ShieldTimer = 0;
+                gameObject.tag = "player";
                 ShieldTimeCounter.text = string.Empty;
             }
         }

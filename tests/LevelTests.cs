@@ -174,6 +174,18 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void AHitAfterTheShieldsTimeCostsALife()
+    {
+        Run("pref Shield 2", "pref ShieldTimer 2");
+        Play("Level1");
+        Run("click UseShield", "wait 3");
+        Assert.False(Obj("ShieldCover").activeSelf);
+        Run("hit player enemy", "wait 2");
+        Assert.Equal("Level1", Engine.Scene);
+        Assert.Equal(2, Pref("Chances"));
+    }
+
+    [Fact]
     public void RandomSpawnerSpawnsScoresUnlocksAndSpeedsUp()
     {
         Run("pref Chances 3", "pref Score 49", "load Level1", "add SpwanRandomObstacles");

@@ -165,7 +165,10 @@ public class Host
         }
         Engine.Build(() =>
         {
-            Scenes.Make(script, tag, typeof(Rigidbody), type).GetComponent<Rigidbody>().useGravity = false;
+            GameObject g = Scenes.Make(script, tag, typeof(Rigidbody), type);
+            g.GetComponent<Rigidbody>().useGravity = false;
+            // A projectile flies at the speed of the level's shot.
+            type.GetField("speed")?.SetValue(g.GetComponent<MonoBehaviour>(), Scenes.ShotSpeed);
             Scenes.Fill();
         });
         return null;
@@ -189,6 +192,17 @@ public class Host
         foreach (GameObject g in Engine.Objects)
         {
             text.Append(g.name + (g.activeInHierarchy ? " active" : " inactive") + " #" + g.tag + " " + g.transform.position);
+            Quaternion r = g.transform.rotation;
+            float sign = r.w < 0 ? -1 : 1;
+            double angle = 2 * Math.Acos(Math.Min(1, sign * r.w)) * 180 / Math.PI;
+            if (angle >= 0.005)
+            {
+                text.Append(" rotation " + angle.ToString("F2", CultureInfo.InvariantCulture) + " about " + new Vector3(r.x, r.y, r.z).normalized * sign);
+            }
+            if (g.transform.localScale.ToString() != "(1.00, 1.00, 1.00)")
+            {
+                text.Append(" scale " + g.transform.localScale);
+            }
             Text label = g.GetComponent<Text>();
             Button button = g.GetComponent<Button>();
             Image image = g.GetComponent<Image>();
@@ -203,7 +217,7 @@ public class Host
             }
             if (image != null)
             {
-                text.Append(" sprite " + (image.sprite == null ? "none" : image.sprite.name));
+                text.Append(" sprite " + (image.sprite == null ? "none" : image.sprite.name) + (image.enabled ? "" : " hidden"));
             }
             if (audio != null)
             {

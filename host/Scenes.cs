@@ -12,6 +12,13 @@ public static class Scenes
 {
     static readonly List<Component> made = new List<Component>();
 
+    // Panels that a script only shows on an event start hidden.
+    static readonly string[] Hidden = { "ClockPanel", "IPPanel", "MaxShield", "panel250", "panel500", "ResetPanel",
+        "fbsharepanel", "FBScorePost", "GiftPanel", "ShieldCover", "MaxScorePanel", "NextLevelPanel" };
+
+    // The speed of the level's shot, and of a projectile placed by the host.
+    public const float ShotSpeed = 10;
+
     public static void Register()
     {
         Scene("MenuScene", Menu);
@@ -76,6 +83,7 @@ public static class Scenes
             return asset;
         }
         var g = new GameObject(name);
+        g.SetActive(!Hidden.Contains(name));
         if (parent != null)
         {
             g.transform.SetParent(parent);
@@ -146,7 +154,7 @@ public static class Scenes
     static void Level(int n)
     {
         // Before the player, whose Start pauses the game for the countdown.
-        Make("GamePause", null, typeof(GamePause));
+        GameObject pause = Make("GamePause", null, typeof(GamePause));
         GameObject explosion = Prefab("rockexplosion", null, typeof(rockexplosionscript), typeof(ParticleSystem));
         var obstacles = new GameObject[4];
         for (int i = 0; i < 3; i++)
@@ -178,7 +186,13 @@ public static class Scenes
         p.endParticles = Prefab("endParticles", null);
         p.shot = Body("shot", "bullet", false, typeof(BulletMover));
         Engine.Asset(p.shot);
-        p.shot.GetComponent<BulletMover>().speed = 10;
+        p.shot.GetComponent<BulletMover>().speed = ShotSpeed;
+        // At the ball, moving with it but not turning as it rolls.
+        p.shotSpawn = new GameObject("shotSpawn").transform;
+        p.shotSpawn.SetParent(holder.transform);
+        p.shotSpawn.position = ball.transform.position;
+        // One pause button, which the player and GamePause both hide.
+        p.pauseBT = pause.GetComponent<GamePause>().pauseButton = new GameObject("pauseBT");
 
         Make("MainCamera", "MainCamera", typeof(camera_move)).transform.position = new Vector3(0, 1, -10);
         Make("FileManager", null, typeof(FileManager)).GetComponent<FileManager>().tilePrefabs =

@@ -109,12 +109,12 @@ public class ScreenTests : GameTest
         Assert.Contains("App event fb_mobile_achievement_unlocked fb_description=Clicked 'Log AppEvent' button", Log);
         Run("add AppLinks", "gui Get App Link");
         Assert.Contains("Success Response:\n{\"url\":\"\"}", Log);
-        host.Run("gui Fetch Deferred App Link");
-        Assert.Contains("error: no button Fetch Deferred App Link", Log);
-        Application.platform = RuntimePlatform.Android;
-        host.Run("gui Fetch Deferred App Link");
-        Application.platform = RuntimePlatform.LinuxPlayer;
+        Run("gui Fetch Deferred App Link");
         Assert.Equal(2, Log.Split("{\"url\":\"\"}").Length - 1);
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        host.Run("gui Fetch Deferred App Link");
+        Application.platform = RuntimePlatform.Android;
+        Assert.Contains("error: no button Fetch Deferred App Link", Log);
     }
 
     [Fact]

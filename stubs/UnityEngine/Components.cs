@@ -164,7 +164,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
         public static void Quit() => Engine.Quit = true;
     }

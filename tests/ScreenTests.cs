@@ -113,7 +113,6 @@ public class ScreenTests : GameTest
         Assert.Equal(2, Log.Split("{\"url\":\"\"}").Length - 1);
         Application.platform = RuntimePlatform.LinuxPlayer;
         host.Run("gui Fetch Deferred App Link");
-        Application.platform = RuntimePlatform.Android;
         Assert.Contains("error: no button Fetch Deferred App Link", Log);
     }
 

@@ -164,7 +164,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static RuntimePlatform platform { get; set; }
 
         public static void Quit() => Engine.Quit = true;
     }

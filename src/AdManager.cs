@@ -296,6 +296,14 @@ public class AdManager : MonoBehaviour
     void OnDestroy()
     {
         bannerView.Destroy();
+        interstitial.Destroy();
+        rewardBasedVideoAd.OnAdClosed -= HandleOnAdClosed;
+        rewardBasedVideoAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        rewardBasedVideoAd.OnAdLeavingApplication -= HandleOnAdLeavingApplication;
+        rewardBasedVideoAd.OnAdLoaded -= HandleOnAdLoaded;
+        rewardBasedVideoAd.OnAdOpening -= HandleOnAdOpening;
+        rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
+        rewardBasedVideoAd.OnAdStarted -= HandleOnAdStarted;
         PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
     }
     public void Menu()

@@ -208,6 +208,7 @@ public class CharacterSelector : MonoBehaviour
         {
             PlayerPrefs.SetInt("Chances", 3);
             PlayerPrefs.SetInt("HasPlayed", 1);
+            PlayerPrefs.SetInt("CharacterSelected", index);
             SceneManager.LoadScene("Levels");
         }
         else

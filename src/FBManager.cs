@@ -138,11 +138,16 @@ public class FBManager : MonoBehaviour
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
         Dictionary<string, string> FBLevelData = new Dictionary<string, string> { { "FBL", FBLevel.ToString() } };
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", dataToSave, "InteractiveConsole.png");
-        LogIn();
-        FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
+        // The upload waits for the login's answer, so it goes with the publish permission.
+        FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" }, login =>
+        {
+            OnLogIn(login);
+            FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
+        });
 
         // The panel closes and the flag clears after 2 seconds, whatever the post returns.
         Invoke("DeActLvlPanel", 2f);
@@ -179,11 +184,16 @@ public class FBManager : MonoBehaviour
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", dataToSave, "InteractiveConsole.png");
-        LogIn();
-        FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
+        // The upload waits for the login's answer, so it goes with the publish permission.
+        FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" }, login =>
+        {
+            OnLogIn(login);
+            FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
+        });
 
         // Same as the level-panel flow, but with a 3-second delay.
         Invoke("fbsharepanel_close", 3f);

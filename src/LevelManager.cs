@@ -70,6 +70,8 @@ public class LevelManager : MonoBehaviour {
         }
 
             int x = 0;
+            int result1 = 100;
+            int result2 = 200;
 
         foreach (Level level in LevelList)
         {
@@ -77,9 +79,6 @@ public class LevelManager : MonoBehaviour {
             LevelButton tempButoon = go.GetComponent<LevelButton>();
 
             HighCoins[x] = PlayerPrefs.GetInt("HighCoinsLevel" + (x + 1), 0);
-
-            int result1 = 100;
-            int result2 = 200;
 
             go.gameObject.GetComponent<Image>().sprite = BackGrounds[x];
 

@@ -100,7 +100,7 @@ public class StatsScript : MonoBehaviour
     {
         if (ReplayTimer <= 0f && Chances <= 0 && PlayerPrefs.GetInt("HasPlayed",0)==1)
         {
-            PlayerPrefs.SetInt("Chances", 2);
+            Chances = 2;
 
         }
         PlayerPrefs.SetInt("Chances", Chances);
@@ -113,6 +113,7 @@ public class StatsScript : MonoBehaviour
         // counts. Chances is then set to 3, the same count a first play grants.
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("Chances", 3);
+        Chances = 3;
         HighCoins = 0;
         TotalCoins = 0;
         ReplayTimer = 0;

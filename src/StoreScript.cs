@@ -74,68 +74,67 @@ public class StoreScript : MonoBehaviour {
             ChancesImage.sprite = ChancesSprite[Chances - 1];
         }
 
-        // Buttons are turned off when coins minus price is zero or less, so exactly 100 coins
-        // leaves a 100-coin button off. The buy methods themselves accept a balance equal to the
-        // price.
-        if (TotalCoins - 100 <= 0)
+        // Buttons are turned off when coins minus price is below zero, the same test the buy
+        // methods make.
+        if (TotalCoins - 100 < 0)
         {
             ShiBuy.interactable = false;
         }
         // The life button is also off above 2 lives, the same cap LifeBuy checks.
-        if ((TotalCoins - 100 <= 0)||(Chances > 2))
+        if ((TotalCoins - 100 < 0)||(Chances > 2))
         {
             ChaBuy.interactable = false;
         }
         // A level button stays off once its LevelN flag is 1, so each level is sold only once.
-        if (PlayerPrefs.GetInt("Level2",0) == 1 || TotalCoins - 1500 <= 0)
+        if (PlayerPrefs.GetInt("Level2",0) == 1 || TotalCoins - 1500 < 0)
         {
             Lvl2.interactable = false;
         }
-        if (PlayerPrefs.GetInt("Level3", 0) == 1 || TotalCoins - 2000 <= 0)
+        if (PlayerPrefs.GetInt("Level3", 0) == 1 || TotalCoins - 2000 < 0)
         {
             Lvl3.interactable = false;
         }
-        if (PlayerPrefs.GetInt("Level4", 0) == 1 || TotalCoins - 2500 <= 0)
+        if (PlayerPrefs.GetInt("Level4", 0) == 1 || TotalCoins - 2500 < 0)
         {
             Lvl4.interactable = false;
         }
-        if (PlayerPrefs.GetInt("Level5", 0) == 1 || TotalCoins - 3000 <= 0)
+        if (PlayerPrefs.GetInt("Level5", 0) == 1 || TotalCoins - 3000 < 0)
         {
             Lvl5.interactable = false;
         }
 
 
         // A weapon pack button is on only when its numbered key holds a nonzero value and coins
-        // exceed 300. Key "2" goes with bullets and "1" with blue bullets.
-        if ((PlayerPrefs.GetInt("2") == 0) || TotalCoins - 300 <= 0)
+        // reach 300. Key "2" goes with bullets and "1" with blue bullets.
+        if ((PlayerPrefs.GetInt("2") == 0) || TotalCoins - 300 < 0)
         {
             BullBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("1") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("1") == 0) || TotalCoins - 300 < 0)
         {
             BlueBullBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("3") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("3") == 0) || TotalCoins - 300 < 0)
         {
             PumpBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("4") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("4") == 0) || TotalCoins - 300 < 0)
         {
             HamBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("5") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("5") == 0) || TotalCoins - 300 < 0)
         {
             VikBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("6") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("6") == 0) || TotalCoins - 300 < 0)
         {
             AtomBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("7") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("7") == 0) || TotalCoins - 300 < 0)
         {
             SpiBuy.interactable = false;
         }
-        if ((PlayerPrefs.GetInt("8") == 0) || TotalCoins - 300 <= 0)
+        if ((PlayerPrefs.GetInt("8") == 0) || TotalCoins - 300 < 0)
         {
             FirBuy.interactable = false;
         }

@@ -321,9 +321,9 @@ public class player : MonoBehaviour
     {
         // Reloads the saved shield count so the value written back below is the stored one.
         Shield = PlayerPrefs.GetInt("Shield", 0);
-        // Without a shield, any collision kills; die prevents a second death from further contacts
-        // before the object is destroyed.
-        if (gameObject.tag == "player" && playerShield == false && !die)
+        // Without a shield, any collision kills; die and FinishGame prevent a second Die from
+        // further contacts before the object is destroyed or the finish scene loads.
+        if (gameObject.tag == "player" && playerShield == false && !die && !FinishGame)
         {
             // Die must run before explo, because explo destroys this object.
             PlayerPrefs.SetInt("Shield", Shield);
@@ -340,7 +340,9 @@ public class player : MonoBehaviour
             ShieldCover.SetActive(false);
             ShieldTimer = 0;
             gameObject.tag = "player";
-            ShieldTimeCounter.text = string.Empty + Shield;
+            ShieldTimeCounter.enabled = false;
+            shieldCounter.enabled = true;
+            shieldCounter.text = string.Empty + Shield;
         }
     }
     void OnTriggerEnter(Collider other)
@@ -407,8 +409,8 @@ public class player : MonoBehaviour
         {
             source.PlayOneShot(audio_heart, .5f);
             Destroy(other.gameObject);
-            Chances += 1;
-            // There is no upper limit here; a count past the length of ChancesSprite would throw.
+            // Lives go no higher than ChancesSprite has sprites for.
+            if (Chances < ChancesSprite.Length) { Chances += 1; }
             ChancesImage.sprite = ChancesSprite[Chances - 1];
             PlayerPrefs.SetInt("LifeGiven", 1);
         }

@@ -93,15 +93,14 @@ void Update () {
     }
 
     public void Pause(){
-		// Toggles only between exactly 1 and 0. Any other scale, such as the 0.8 set in Start, is
-		// left unchanged.
-		if(Time.timeScale == 1.0f)
+		// Toggles between the menu's 0.8 set in Start and 0.
+		if(Time.timeScale > 0f)
 		{
 			Time.timeScale = 0f;
 		}
 		else if(Time.timeScale == 0f)
 		{
-			Time.timeScale = 1f;
+			Time.timeScale = 0.8f;
 		}
 	}
 

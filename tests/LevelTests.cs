@@ -98,10 +98,11 @@ public class LevelTests : GameTest
     {
         Run("pref Score 24");
         Play("Level1", 1);
-        Run("touch player finish");
+        Run("touch player coin", "touch player finish", "add obstacle enemy", "hit player enemy");
         Assert.Equal(3, Pref("Chances"));
         Run("wait 2.1");
         Assert.Equal("LevelFinishScene", Engine.Scene);
+        Assert.Equal(1, Pref("TotalCoins"));
         Assert.Equal("1", Text("FBLevelPosttxt"));
     }
 
@@ -156,6 +157,9 @@ public class LevelTests : GameTest
         Run("wait 1", "touch player heart");
         Assert.Equal("ChancesSprite2", Sprite("ChancesImage"));
         Assert.Equal(1, Pref("LifeGiven"));
+        // The next heart, at score 51, finds the lives full.
+        Run("wait 150", "touch player heart", "add obstacle enemy", "hit player enemy");
+        Assert.Equal(2, Pref("Chances"));
     }
 
     [Fact]

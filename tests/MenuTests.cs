@@ -7,7 +7,7 @@ public class MenuTests : GameTest
     public void MenuPlaysPausesAndExits()
     {
         Run("click Pause");
-        Assert.Equal(0.8f, Time.timeScale);
+        Assert.Equal(0f, Time.timeScale);
         Run("click Play");
         Assert.Equal("Levels", Engine.Scene);
         Assert.Equal(3, Pref("Chances"));

@@ -55,7 +55,7 @@ public class ScreenTests : GameTest
     [Fact]
     public void StatsShowCountersResetAllAndToggleMute()
     {
-        Run("pref HighCoins 120", "pref TotalCoins 900", "pref Shield 3", "pref Diamonds 4", "load Stats");
+        Run("pref HighCoins 120", "pref TotalCoins 900", "pref Shield 3", "pref Diamonds 4", "pref Chances 1", "load Stats");
         Assert.Equal(new[] { "120", "900", "3", "4" }, new[] { Text("HighCoinCounter"), Text("TotalCoinsCounter"), Text("shieldCounter"), Text("DiamondCounter") });
         Run("click Mute");
         Assert.Equal(1, Pref("MUTE"));
@@ -67,15 +67,24 @@ public class ScreenTests : GameTest
         Assert.Equal(new[] { "Chances" }, Engine.Prefs.Keys);
         Assert.Equal(new[] { "0", "0" }, new[] { Text("HighCoinCounter"), Text("TotalCoinsCounter") });
         Assert.False(Obj("ResetPanel").activeSelf);
+        Run("click Back");
+        Assert.Equal(3, Pref("Chances"));
     }
 
     [Fact]
-    public void SharesTheFinishedLevelAfterLogin()
+    public void LeavingStatsWithNoLivesAndNoClockRefillsTwo()
+    {
+        Run("pref Chances 0", "pref HasPlayed 1", "load Stats", "click Back");
+        Assert.Equal(2, Pref("Chances"));
+    }
+
+    [Fact]
+    public void SharesTheFinishedLevelOnceLoggedIn()
     {
         FB.LogOut();
         Run("pref L2Finish 1", "load LevelFinishScene");
         Assert.Equal("2", Text("FBLevelPosttxt"));
-        Run("click LogIn", "click NewShare");
+        Run("click NewShare", "wait 0.1");
         Assert.True(Obj("FBScorePost").activeSelf);
         Assert.Contains("POSTING RESULT Success Response", Log);
         Run("wait 3");
@@ -85,16 +94,17 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void APostWithoutLoginFailsAndThePanelSharesAgain()
+    public void AFirstPlayerShareLogsInThenPostsAndThePanelSharesAgain()
     {
         FB.LogOut();
-        Run("load LevelFinishScene", "click PlayerShare");
-        Assert.Contains("POSTING RESULT Error Response", Log);
+        Run("load LevelFinishScene", "click PlayerShare", "wait 0.1");
+        Assert.Contains("POSTING RESULT Success Response", Log);
         Assert.True(Obj("fbsharepanel").activeSelf);
         Run("wait 4");
         Assert.False(Obj("fbsharepanel").activeSelf);
-        Run("click PlayerShare");
-        Assert.Contains("POSTING RESULT Success Response", Log);
+        Run("click PlayerShare", "wait 0.1");
+        Assert.Equal(2, Log.Split("POSTING RESULT Success Response").Length - 1);
+        Assert.DoesNotContain("Error Response", Log);
     }
 
     [Fact]

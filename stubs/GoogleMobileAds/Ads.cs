@@ -58,6 +58,8 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
 
         public void Show() => loaded = false;
+
+        public void Destroy() => loaded = false;
     }
 
     public class RewardBasedVideoAd

@@ -32,6 +32,9 @@ namespace UnityEngine
         }
 
         public static void Destroy(GameObject obj, float t = 0f) => Engine.Destroy(obj, t);
+
+        // An asset, such as a texture, is released at once.
+        public static void Destroy(Object obj) => obj.destroyed = true;
     }
 
     public class ScriptableObject : Object

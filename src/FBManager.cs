@@ -142,12 +142,7 @@ public class FBManager : MonoBehaviour
         Dictionary<string, string> FBLevelData = new Dictionary<string, string> { { "FBL", FBLevel.ToString() } };
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", dataToSave, "InteractiveConsole.png");
-        // The upload waits for the login's answer, so it goes with the publish permission.
-        FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" }, login =>
-        {
-            OnLogIn(login);
-            FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
-        });
+        PostPhoto(wwwForm);
 
         // The panel closes and the flag clears after 2 seconds, whatever the post returns.
         Invoke("DeActLvlPanel", 2f);
@@ -188,15 +183,20 @@ public class FBManager : MonoBehaviour
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", dataToSave, "InteractiveConsole.png");
-        // The upload waits for the login's answer, so it goes with the publish permission.
+        PostPhoto(wwwForm);
+
+        // Same as the level-panel flow, but with a 3-second delay.
+        Invoke("fbsharepanel_close", 3f);
+    }
+
+    // The upload waits for the login's answer, so it goes with the publish permission.
+    void PostPhoto(WWWForm wwwForm)
+    {
         FB.LogInWithPublishPermissions(new List<string>() { "publish_actions" }, login =>
         {
             OnLogIn(login);
             FB.API("/me/photos", HttpMethod.POST, Callback, wwwForm);
         });
-
-        // Same as the level-panel flow, but with a 3-second delay.
-        Invoke("fbsharepanel_close", 3f);
     }
 
     void Callback(IGraphResult result)

@@ -290,7 +290,7 @@ public class AdManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Saves the remaining seconds, truncated, so the countdown resumes where it stopped on the
+    /// Saves the remaining seconds, rounded up, so the countdown resumes where it stopped on the
     /// next load.
     /// </summary>
     void OnDestroy()
@@ -304,11 +304,11 @@ public class AdManager : MonoBehaviour
         rewardBasedVideoAd.OnAdOpening -= HandleOnAdOpening;
         rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
         rewardBasedVideoAd.OnAdStarted -= HandleOnAdStarted;
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
     public void Menu()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         PlayerPrefs.SetInt("Chances", Chances);
         SceneManager.LoadScene("MenuScene");
     }

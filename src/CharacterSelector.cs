@@ -201,7 +201,7 @@ public class CharacterSelector : MonoBehaviour
         // While a lockout is running, play goes to the GameOver screen instead of a level.
         if (ReplayTimer > 0)
         {
-            PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+            PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
             SceneManager.LoadScene("GameOver");
         }
         else if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
@@ -224,12 +224,12 @@ public class CharacterSelector : MonoBehaviour
     }
     public void Back()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         SceneManager.LoadScene("MenuScene");
     }
     void OnDestroy()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         bannerView.Destroy();
     }
 

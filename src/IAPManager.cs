@@ -104,13 +104,13 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void Buy250Coins()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         BuyProductID(Product_250_Coins);
     }
 
     public void Buy500Coins()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         BuyProductID(Product_500_Coins);
     }
 
@@ -224,7 +224,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
 
     public void MainMenu()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         PlayerPrefs.SetInt("Chances", Chances);
         SceneManager.LoadScene("MenuScene");
     }
@@ -255,6 +255,6 @@ public class IAPManager : MonoBehaviour, IStoreListener
     private void OnDestroy()
     {
         bannerView.Destroy();
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
 }

@@ -127,13 +127,13 @@ void Update()
 
     public void Back()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         PlayerPrefs.SetInt("Chances", Chances);
         SceneManager.LoadScene("MenuScene");
     }
 
     private void OnDestroy()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
 }

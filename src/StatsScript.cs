@@ -48,7 +48,7 @@ public class StatsScript : MonoBehaviour
         Diamonds = PlayerPrefs.GetInt("Diamonds",0);
         Crystals = PlayerPrefs.GetInt("Crystals", 0);
         Chances = PlayerPrefs.GetInt("Chances", 0);
-        // ReplayTimer is saved as whole seconds, so the fraction is dropped each time it is
+        // ReplayTimer is saved as whole seconds, rounded up each time it is
         // stored.
         ReplayTimer = PlayerPrefs.GetInt("ReplayTimer", 0);
         TotalShield = PlayerPrefs.GetInt("TotalShield",0);
@@ -94,7 +94,7 @@ public class StatsScript : MonoBehaviour
     private void OnDestroy()
     {
         // Saving here keeps the remaining countdown whichever way the scene is left.
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
     public void Back()
     {
@@ -104,7 +104,7 @@ public class StatsScript : MonoBehaviour
 
         }
         PlayerPrefs.SetInt("Chances", Chances);
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         SceneManager.LoadScene("MenuScene");
     }
     public void ResetAll()

@@ -161,11 +161,11 @@ public class StoreScript : MonoBehaviour {
 
     private void OnDestroy()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
     public void Back()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         PlayerPrefs.SetInt("Chances", Chances);
         SceneManager.LoadScene("MenuScene");
     }

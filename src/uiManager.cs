@@ -56,7 +56,7 @@ void Update () {
         // or any life then goes to Levels. A first-ever play grants 3 lives.
         if (ReplayTimer > 0)
         {
-            PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+            PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
             SceneManager.LoadScene("GameOver");
         }
 
@@ -79,7 +79,7 @@ void Update () {
     }
 
     public void ChangeChar(){
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         // The first visit to any menu destination counts as having played and grants 3 lives.
         if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
             {
@@ -109,7 +109,7 @@ void Update () {
 	}
 
     public void Objective() {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
         {
             PlayerPrefs.SetInt("Chances", 3);
@@ -124,7 +124,7 @@ void Update () {
     }
     public void Stats()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
         {
             PlayerPrefs.SetInt("Chances", 3);
@@ -139,7 +139,7 @@ void Update () {
 
     public void Store()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
         {
             PlayerPrefs.SetInt("Chances", 3);
@@ -153,7 +153,7 @@ void Update () {
     }
     public void IAP()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         if (PlayerPrefs.GetInt("HasPlayed", 0) == 0)
         {
             PlayerPrefs.SetInt("Chances", 3);
@@ -174,12 +174,12 @@ void Update () {
     }
     public void MainMenu()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
         SceneManager.LoadScene("MenuScene");
     }
 
     private void OnDestroy()
     {
-        PlayerPrefs.SetInt("ReplayTimer", (int)ReplayTimer);
+        PlayerPrefs.SetInt("ReplayTimer", Mathf.CeilToInt(ReplayTimer));
     }
 }

@@ -39,7 +39,7 @@ public class MenuTests : GameTest
     public void ARunningClockSendsPlayToGameOver(string scene, string play)
     {
         StartClock(30);
-        Run("pref HasPlayed 1", "load " + scene, "wait 1", "click " + play);
+        Run("pref HasPlayed 1", "load " + scene, "wait 1.5", "click " + play);
         Assert.Equal("GameOver", Engine.Scene);
         Assert.Equal(29, Pref("ReplayTimer"));
         Assert.Equal("28s", Text("TimerText"));

@@ -1,9 +1,14 @@
-// Stand-in for the Unity engine: vectors, rotations and rectangles.
+// Stand-in for the Unity engine: maths, vectors, rotations and rectangles.
 using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
+    public static class Mathf
+    {
+        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+    }
+
     public struct Vector3
     {
         public float x, y, z;

@@ -84,7 +84,7 @@ public class CharacterSelector : MonoBehaviour
             characterList[index].SetActive(true);
         }
         characterBuyText.text = characterCost[index].ToString();
-        characterNameText.text = characterDes[index].ToString();
+        characterNameText.text = characterDes[index];
 
         if (PlayerPrefs.GetInt(index.ToString()) == 1)
         {
@@ -155,7 +155,7 @@ public class CharacterSelector : MonoBehaviour
         }
 
         characterBuyText.text = characterCost[index].ToString();
-        characterNameText.text = characterDes[index].ToString();
+        characterNameText.text = characterDes[index];
         characterList[index].SetActive(true);
     }
 
@@ -193,7 +193,7 @@ public class CharacterSelector : MonoBehaviour
         }
 
         characterBuyText.text = characterCost[index].ToString();
-        characterNameText.text = characterDes[index].ToString();
+        characterNameText.text = characterDes[index];
         characterList[index].SetActive(true);
     }
     public void confirm()

@@ -139,7 +139,6 @@ public class FBManager : MonoBehaviour
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
         Destroy(screenTexture);
-        Dictionary<string, string> FBLevelData = new Dictionary<string, string> { { "FBL", FBLevel.ToString() } };
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", dataToSave, "InteractiveConsole.png");
         PostPhoto(wwwForm);

@@ -80,7 +80,7 @@ public class LevelManager : MonoBehaviour {
 
             HighCoins[x] = PlayerPrefs.GetInt("HighCoinsLevel" + (x + 1), 0);
 
-            go.gameObject.GetComponent<Image>().sprite = BackGrounds[x];
+            go.GetComponent<Image>().sprite = BackGrounds[x];
 
             if (PlayerPrefs.GetInt("Level" + (x + 1)) == 1)
             {

@@ -103,25 +103,25 @@ public class SpwanRandomObstacles : MonoBehaviour {
 
 	void CreateCoins()
 	{
-		GameObject AnitCoin = Instantiate(coin) as GameObject;
+		Instantiate(coin);
 
 	}
 
 	void CreateMagnets()
 	{
-		GameObject Anitmagnet = Instantiate(Magnet) as GameObject;
+		Instantiate(Magnet);
 
 	}
 
 	void CreateShield()
 	{
-		GameObject Antishield = Instantiate(Shield) as GameObject;
+		Instantiate(Shield);
 
 	}
 
 	void CreateDiamond()
 	{
-		GameObject AnitDiamond = Instantiate(diamond) as GameObject;
+		Instantiate(diamond);
 
 	}
 	void OnDestroy()
@@ -173,7 +173,7 @@ public class SpwanRandomObstacles : MonoBehaviour {
 
 			}
 
-			GameObject go =Instantiate(obstacles[randObstacle]) as GameObject;
+			GameObject go =Instantiate(obstacles[randObstacle]);
 			go.transform.SetParent(cameraTransform);
 			go.transform.position=new Vector3(spawnX,0f,-7f);
 

@@ -462,9 +462,7 @@ public class player : MonoBehaviour
 
         // Only coins collected this run are added to the total, so reloads do not count coins
         // twice.
-        int cc = PlayerPrefs.GetInt("TotalCoins", 0);
-        cc = cc + ChanceCoins;
-        PlayerPrefs.SetInt("TotalCoins",cc);
+        PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins", 0) + ChanceCoins);
 
         TotalScore = PlayerPrefs.GetInt("TotalScore", 0);
         PlayerPrefs.SetInt("TotalScore", TotalScore);

@@ -21,7 +21,6 @@ public class uiManager : MonoBehaviour {
         Time.timeScale = 0.8f;
         Chances = PlayerPrefs.GetInt("Chances",0);
         ReplayTimer = PlayerPrefs.GetInt("ReplayTimer", 0);
-        int Played = PlayerPrefs.GetInt("HasPlayed", 0);
     }
 
 // Update is called once per frame

@@ -11,12 +11,11 @@ namespace Facebook.Unity.Example
             {
                 // Status is set before logging, whatever the outcome.
                 this.Status = "Logged FB.AppEvent";
-                string eventName = AppEventName.AchievementUnlocked;
                 // With a null value to sum, only the description parameter goes with the event.
-                float? nullable = default(float?);
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary.Add(AppEventParameterName.Description, "Clicked 'Log AppEvent' button");
-                FB.LogAppEvent(eventName, nullable, dictionary);
+                FB.LogAppEvent(
+                    AppEventName.AchievementUnlocked,
+                    null,
+                    new Dictionary<string, object>() { { AppEventParameterName.Description, "Clicked 'Log AppEvent' button" } });
                 LogView.AddLog(
                     "You may see results showing up at https://www.facebook.com/analytics/" + FB.AppId);
             }

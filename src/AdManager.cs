@@ -112,9 +112,9 @@ public class AdManager : MonoBehaviour
         if (Chances <= 0 && ReplayTimer > 0)
         {
             ReplayTimer -= Time.deltaTime;
-            float degperSec = 6 * ReplayTimer;
+            float degrees = 6 * ReplayTimer;
             pointerSeconds.transform.localEulerAngles = new
-                Vector3(0, 0, -degperSec);
+                Vector3(0, 0, -degrees);
             // The cast truncates, so 59.7 seconds shows as "59s".
             TimerText.text = string.Empty + (int)ReplayTimer + "s";
             // Waiting out the timer grants 2 chances, one fewer than the 3 from a rewarded ad.

@@ -3,18 +3,18 @@ using UnityEngine;
 
 
 /// <summary>
-/// Spawns tiles along x, titleLength apart, ahead of the camera, and removes the oldest, so the
-/// tile count stays at amtOfTimesOnSrc.
+/// Spawns tiles along x, tileLength apart, ahead of the camera, and removes the oldest, so the
+/// tile count stays at amtOfTilesOnScreen.
 /// </summary>
 public class FileManager : MonoBehaviour
 {
     public GameObject[] tilePrefabs;
     private float spawnX = -20.0f;
     private float safeZone = -20f;
-    private int amtOfTimesOnSrc = 3;
+    private int amtOfTilesOnScreen = 3;
 
-    private Transform playerTransform;
-    private float titleLength =17f;
+    private Transform cameraTransform;
+    private float tileLength =17f;
 
     private int lastPreFabIndex = 0;
 
@@ -23,11 +23,11 @@ public class FileManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        playerTransform = GameObject.FindGameObjectWithTag("MainCamera").transform;
+        cameraTransform = GameObject.FindGameObjectWithTag("MainCamera").transform;
         activeTiles = new List<GameObject>();
         
-        // With amtOfTimesOnSrc at 3, i < 3 always holds, so every opening tile uses prefab 0.
-        for(int i=0; i<amtOfTimesOnSrc;i++){
+        // With amtOfTilesOnScreen at 3, i < 3 always holds, so every opening tile uses prefab 0.
+        for(int i=0; i<amtOfTilesOnScreen;i++){
             if (i < 3){
                 SpawnBridge(0);
             }
@@ -43,7 +43,7 @@ public class FileManager : MonoBehaviour
     {
         // After Start, spawnX is -20 + 3*17 = 31, so this fires once camera x - 20 > 31 - 51,
         // which means x > 0. Each spawn raises the threshold by 17.
-        if (playerTransform.position.x +safeZone > (spawnX - amtOfTimesOnSrc * titleLength))
+        if (cameraTransform.position.x +safeZone > (spawnX - amtOfTilesOnScreen * tileLength))
         {
             SpawnBridge();
             // Spawning first keeps the list non-empty when the oldest tile is removed.
@@ -67,7 +67,7 @@ public class FileManager : MonoBehaviour
 
         go.transform.SetParent(transform);
         go.transform.position = Vector3.right * spawnX;
-        spawnX += titleLength;
+        spawnX += tileLength;
         activeTiles.Add(go);
     }
 

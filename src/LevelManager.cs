@@ -70,13 +70,13 @@ public class LevelManager : MonoBehaviour {
         }
 
             int x = 0;
-            int result1 = 100;
-            int result2 = 200;
+            int twoStarCoins = 100;
+            int threeStarCoins = 200;
 
         foreach (Level level in LevelList)
         {
             GameObject go = Instantiate(levelButton);
-            LevelButton tempButoon = go.GetComponent<LevelButton>();
+            LevelButton button = go.GetComponent<LevelButton>();
 
             HighCoins[x] = PlayerPrefs.GetInt("HighCoinsLevel" + (x + 1), 0);
 
@@ -86,34 +86,34 @@ public class LevelManager : MonoBehaviour {
             {
                 level.UnLocked = 1;
                 level.IsInteractable = true;
-                tempButoon.Locked.enabled = false;
+                button.Locked.enabled = false;
                 if(LvlFinish[x] == 1)
                 {
-                    if(HighCoins[x] > 0 && HighCoins[x] < result1)
+                    if(HighCoins[x] > 0 && HighCoins[x] < twoStarCoins)
                     {
-                        tempButoon.Star1.SetActive(true);
+                        button.Star1.SetActive(true);
                     }
-                    else if (HighCoins[x] >= result1 && HighCoins[x] < result2)
+                    else if (HighCoins[x] >= twoStarCoins && HighCoins[x] < threeStarCoins)
                     {
-                        tempButoon.Star2.SetActive(true);
+                        button.Star2.SetActive(true);
                     }
-                    else if (HighCoins[x] >= result2)
+                    else if (HighCoins[x] >= threeStarCoins)
                     {
-                        tempButoon.Star3.SetActive(true);
+                        button.Star3.SetActive(true);
                     }
                 }
 
-                result1 = result1 + 100;
-                result2 = result2 + 200;
+                twoStarCoins = twoStarCoins + 100;
+                threeStarCoins = threeStarCoins + 200;
 
                 PlayerPrefs.SetInt("Score", 0);
                 PlayerPrefs.SetInt("Coins", 0);
             }
 
-            tempButoon.unlocked = level.UnLocked;
-            tempButoon.GetComponent<Button>().interactable = level.IsInteractable;
+            button.unlocked = level.UnLocked;
+            button.GetComponent<Button>().interactable = level.IsInteractable;
 
-            tempButoon.GetComponent<Button>().onClick.AddListener(() =>
+            button.GetComponent<Button>().onClick.AddListener(() =>
             {
                 LoadLevels("Level" + level.LevelText);
             });

@@ -45,9 +45,9 @@ void Update () {
 
     public void gameOverActivated()
     {
-        foreach(Button i in buttons)
+        foreach(Button button in buttons)
         {
-            i.gameObject.SetActive(true);
+            button.gameObject.SetActive(true);
         }
     }
     public void Play() {

@@ -231,7 +231,6 @@ public class player : MonoBehaviour
     {
         if (bullets > 0)
         {
-            // ... instantiate and bullet.
             bullet = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             bullets -= 1;
             bulletCounter.text = string.Empty + bullets;
@@ -242,7 +241,6 @@ public class player : MonoBehaviour
     {
         if (bluebullets > 0)
         {
-            // ... instantiate and bullet.
             bluebullet = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             bluebullets -= 1;
             bluebulletCounter.text = string.Empty + bluebullets;
@@ -254,7 +252,6 @@ public class player : MonoBehaviour
     {
         if (spikes > 0)
         {
-            // ... instantiate and bullet.
             Spikes = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             spikes -= 1;
             spikesCounter.text = string.Empty + spikes;
@@ -265,7 +262,6 @@ public class player : MonoBehaviour
     {
         if (fire > 0)
         {
-            // ... instantiate and bullet.
             fires = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             fire -= 1;
             fireCounter.text = string.Empty + fire;
@@ -277,7 +273,6 @@ public class player : MonoBehaviour
     {
         if (hammer > 0)
         {
-            // ... instantiate and bullet.
             woodhammer = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             hammer -= 1;
             hammerCounter.text = string.Empty + hammer;
@@ -299,7 +294,6 @@ public class player : MonoBehaviour
     {
         if (PumpkinSpell > 0)
         {
-            // ... instantiate and bullet.
             pumpkin = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             PumpkinSpell -= 1;
             pumpkinCounter.text = string.Empty + PumpkinSpell;
@@ -309,7 +303,6 @@ public class player : MonoBehaviour
     {
         if (atoms > 0)
         {
-            // ... instantiate and bullet.
             atom = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
             atoms -= 1;
             atomCounter.text = string.Empty + atoms;
